@@ -1,0 +1,13 @@
+namespace SimpleJSON
+{
+    /// <summary>
+    /// Thin static entry point that forwards parsing to JSONNode.Parse.
+    /// </summary>
+    public static class JSON
+    {
+        public static JSONNode Parse(string aJSON)
+        {
+            return JSONNode.Parse(aJSON);
+        }
+    }
+}
