@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using BE;
 
 [System.Serializable]
 public class ObjectsToReposition
@@ -29,6 +30,11 @@ public class ResolutionManager : MonoBehaviour
 	//the objects to scale up or down if required
 	public List<ObjectsToResize> listOfObjectsToResize;
 
+	void Start()
+	{
+		SetResolution();
+	}
+
 	public void SetResolution()
 	{
 		// Aspect 1.5 and above, covering 3:2 and 16:9, gets the normal layout; narrower screens,
@@ -52,9 +58,7 @@ public class ResolutionManager : MonoBehaviour
 	{
 		for (int i = 0; i < listOfObjectsToResize.Count; i++)
 		{
-			// Despite the scale names, these values are written to anchoredPosition with x and y
-			// equal, not to the scale.
-			listOfObjectsToResize[i].theObject.GetComponent<RectTransform>().anchoredPosition =
+			listOfObjectsToResize[i].theObject.GetComponent<RectTransform>().localScale =
 			new Vector3(listOfObjectsToResize[i].scaleForIPad, listOfObjectsToResize[i].scaleForIPad, 0);
 		}
 
@@ -72,7 +76,7 @@ public class ResolutionManager : MonoBehaviour
 	{
 		for (int i = 0; i < listOfObjectsToResize.Count; i++)
 		{
-			listOfObjectsToResize[i].theObject.GetComponent<RectTransform>().anchoredPosition =
+			listOfObjectsToResize[i].theObject.GetComponent<RectTransform>().localScale =
 			new Vector3(listOfObjectsToResize[i].scaleForOthers, listOfObjectsToResize[i].scaleForOthers, 0);
 		}
 

@@ -179,7 +179,7 @@ public class SpinWheel : MonoBehaviour
             SoundManager.instance.PlayThisSound("NormalWin");
 
             // Closes the loading screen opened in WatchAdsForWheel.
-            LoadingScript.instance.gameObject.SetActive(false);
+            LoadingScript.instance.LoadingPanel.SetActive(false);
             //Increase the Spin Wheel 3 times
             Preferences.spinWheel += 3;
 
@@ -202,6 +202,7 @@ public class SpinWheel : MonoBehaviour
 
         //Add the Won amount to current Credits
         Preferences.Credits += wonAmount;
+        BE.BESetting.Gold.ChangeTo(Preferences.Credits);
 
         SoundManager.instance.PlayThisSound("CreditsUpdate");
 

@@ -259,6 +259,7 @@ public class SceneSlotGame : MonoBehaviour
         SoundManager.instance.PlayThisSound("ButtonClick");
         // Adds shopValue to the gold and saves at once, so the purchase persists even if the scene
         // is left straight away.
+        Slot.Gold += shopValue;
         BESetting.Gold.ChangeDelta(shopValue);
         BESetting.Save();
         ShopPanel.SetActive(false);
@@ -274,7 +275,7 @@ public class SceneSlotGame : MonoBehaviour
 
     public void OnButtonShop()
     {
-        UISGShop.Show();
+        OpenShopPanel();
     }
 
     public void OnButtonOption()
@@ -284,7 +285,7 @@ public class SceneSlotGame : MonoBehaviour
 
     public void OnButtonPayTable()
     {
-        UISGPayTable.Show(Slot);
+        openPaytable();
     }
 
     public void MaxButtonClick()
@@ -480,7 +481,7 @@ public class SceneSlotGame : MonoBehaviour
         {
             lastWinType = 0;
             NormalWinBox.SetActive(true);
-            SoundManager.instance.PlayThisSound("NormalWIn");
+            SoundManager.instance.PlayThisSound("NormalWin");
             tempLabel = NormalWinLabel;
         }
         else if (wonAmount >= (riskedBet * 5) && wonAmount <= (riskedBet * 10))
@@ -694,6 +695,18 @@ public class SceneSlotGame : MonoBehaviour
             {
                 textInfo.text = "Free Spin " + Slot.gameResult.FreeSpinCount.ToString() + " of " + Slot.gameResult.FreeSpinTotalCount.ToString();
             }
+            // The auto spins asked for are counted down as each starts; the last one ends
+            // auto-spin. Hold-to-spin sets no count.
+            else if (isAutoSpinOn && autoSpinCounter > 0)
+            {
+                autoSpinCounter--;
+                autoSpinCounterText.text = autoSpinCounter.ToString();
+                if (autoSpinCounter == 0)
+                {
+                    isAutoSpinOn = false;
+                    autoSpinCounterPanel.SetActive(false);
+                }
+            }
 		}
 		else if (ret == SlotReturnCode.NoGold)
 		{
@@ -817,9 +830,7 @@ public class SceneSlotGame : MonoBehaviour
         isHoldDown = 0;
 		if (Slot.gameResult.GameWin > 0)
 		{
-			// Creates the coroutine without StartCoroutine, so no dialog code runs here; wins are
-			// shown through ShowWinningDialog.
-			ShowingWinningDialog(Slot.gameResult.GameWin);
+			ShowWinningDialog(Slot.gameResult.GameWin);
 		}
         else
         {
