@@ -47,12 +47,19 @@ public static class Player
             PlayerPrefs.UseFile(prefsFile);
         Scenes.Register();
         Application.LoadLevel(0);
-        Engine.Frame();
+        Frame();
     }
 
     public static void Wait(float seconds)
     {
         for (int frames = (int)Math.Round(seconds / Engine.FrameTime); frames > 0 && !Engine.HasQuit; frames--)
+            Frame();
+    }
+
+    // A scene loaded at the end of a frame starts in the next one, before the user can act on it.
+    static void Frame()
+    {
+        if (Engine.Frame())
             Engine.Frame();
     }
 
@@ -69,7 +76,8 @@ public static class Player
             case "key":
                 if (words[1] != "escape")
                     throw new ArgumentException("only the escape key is known");
-                Engine.Press(KeyCode.Escape);
+                if (Engine.Press(KeyCode.Escape))
+                    Engine.Frame();
                 return;
             case "show":
                 Console.Write(Show());
@@ -86,7 +94,7 @@ public static class Player
                 Call(words[0], words.Skip(1).ToArray());
                 break;
         }
-        Engine.Frame();
+        Frame();
     }
 
     static MonoBehaviour Find(string typeName)

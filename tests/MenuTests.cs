@@ -270,13 +270,11 @@ public class MenuTests
         Theme();
         Wait(60f);
         Run("SceneSlotGame.GoToHome");
-        Wait(0.1f);
         Assert.DoesNotContain("[ads] interstitial", Said());
         Assert.True(AdsManager.instance.isGameTimerStarted);
         Run("MenuManager.OpenThisScene Theme1");
         Wait(181f);
         Run("SceneSlotGame.GoToHome");
-        Wait(0.1f);
         Assert.Contains("[ads] interstitial", Said());
         Assert.False(AdsManager.instance.isGameTimerStarted);
     }

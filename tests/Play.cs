@@ -41,7 +41,6 @@ public static class Play
     {
         Menu();
         Run("MenuManager.OpenThisScene Theme" + theme);
-        Wait(0.1f);
     }
 
     public static void Run(string command)

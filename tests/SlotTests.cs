@@ -39,10 +39,13 @@ public class SlotTests
         Slot.LineSet(1);
         int[][] reels = { new[] { 0, 0, 1, 1, 1 }, new[] { 2, 2, 2, 1, 1 }, new[] { 0, 0, 0, 0, 1 }, new[] { 0, 0, 0, 0, 0 } };
         string[] boxes = { "NormalWinBox", "SpecialWinBox", "BigWinBox", "MegaWinBox" };
+        string[] sounds = { "NORMALWIN", "SPECIALWIN", "BIGWIN", "MEGAWIN" };
         for (int i = 0; i < 4; i++)
         {
+            Said();
             Spin(reels[i]);
             Assert.Contains(boxes[i], Player.Show());
+            Assert.Contains("[sound] " + sounds[i], Said());
             Run("SceneSlotGame.OnCollectButtonPress");
             Wait(4f);
         }
@@ -85,7 +88,6 @@ public class SlotTests
         Preferences.playerlevel = 3;
         Start();
         Run("MenuManager.OpenThisScene Theme1");
-        Wait(0.1f);
         Assert.Equal(30, Slot.TotalBet);
         Assert.False(Scene.betPlusButton.interactable);
         Run("SceneSlotGame.BetMinusButton");
@@ -261,7 +263,6 @@ public class SlotTests
         PlayerData.data.UpdateLevel();
         Assert.Equal(11, Preferences.playerlevel);
         Run("MenuManager.OpenThisScene Theme1");
-        Wait(0.1f);
         PlayerData.data.AddXP(1);
         PlayerData.data.UpdateLevel();
         Assert.Equal((12, 0), (Preferences.playerlevel, Preferences.playerxp));
@@ -275,7 +276,6 @@ public class SlotTests
         Preferences.playerxp = 100000;
         Start();
         Run("MenuManager.OpenThisScene Theme1");
-        Wait(0.1f);
         PlayerData.data.UpdateLevel();
         Assert.True(RateAndReviewPanel.instance.Panel.activeSelf);
         Run("RateAndReviewPanel.RemindLaterButtonPressed");
@@ -299,7 +299,6 @@ public class SlotTests
         Preferences.playerxp = 100000;
         Start();
         Run("MenuManager.OpenThisScene Theme1");
-        Wait(0.1f);
         Spin(NoWin);
         Assert.True(Scene.UnlockNewThemePanel.activeSelf);
         Assert.Equal("Theme2", Scene.NewThemeUnlockedImage.sprite.name);
@@ -314,7 +313,6 @@ public class SlotTests
         Theme();
         SoundManager sound = SoundManager.instance;
         Run("SceneSlotGame.GoToHome");
-        Wait(0.1f);
         Assert.Contains("scene: MainMenu", Player.Show());
         Assert.Same(sound, SoundManager.instance);
         Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SoundManager)));
@@ -334,12 +332,10 @@ public class SlotTests
     {
         Menu(4f / 3f);
         Run("MenuManager.OpenThisScene Theme1");
-        Wait(0.1f);
         Assert.Contains("line markers at x -455 and 455", Player.Show());
         Assert.Equal(0.9f, Scene.SlotPanel.transform.localScale.x);
         Menu();
         Run("MenuManager.OpenThisScene Theme1");
-        Wait(0.1f);
         Assert.Equal(-520, Slot.transform.Find("Marker1").GetComponent<RectTransform>().anchoredPosition.x);
         Assert.Equal(1f, Scene.SlotPanel.transform.localScale.x);
     }

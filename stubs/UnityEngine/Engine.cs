@@ -75,17 +75,21 @@ namespace UnityEngine
                 }
         }
 
-        public static void Press(KeyCode key)
+        public static bool Press(KeyCode key)
         {
             pressed = key;
-            Frame();
+            return Frame();
         }
 
-        public static void Frame()
+        // Runs one frame; true when a scene was loaded at its end.
+        public static bool Frame()
         {
             frameCount++;
             Time.deltaTime = FrameTime;
-            Time.time = frameCount * FrameTime;
+            Time.time = (frameCount - 1) * FrameTime;
+            // The first scene is loaded before the first frame runs.
+            if (frameCount == 1)
+                LoadPendingLevel();
             Action[] due = later.ToArray();
             later.Clear();
             foreach (Action action in due)
@@ -114,16 +118,21 @@ namespace UnityEngine
                 }
             pressed = KeyCode.None;
             behaviours.RemoveAll(b => b.destroyed);
-            if (levelToLoad > 0)
-            {
-                int level = levelToLoad - 1;
-                levelToLoad = 0;
-                foreach (GameObject root in roots.ToArray())
-                    if (!root.persistent)
-                        DestroyObject(root);
-                Application.loadedLevel = level;
-                sceneBuilders[level]();
-            }
+            return LoadPendingLevel();
+        }
+
+        static bool LoadPendingLevel()
+        {
+            if (levelToLoad == 0)
+                return false;
+            int level = levelToLoad - 1;
+            levelToLoad = 0;
+            foreach (GameObject root in roots.ToArray())
+                if (!root.persistent)
+                    DestroyObject(root);
+            Application.loadedLevel = level;
+            sceneBuilders[level]();
+            return true;
         }
 
         internal static void LoadAtEndOfFrame(int level)
@@ -338,10 +347,6 @@ namespace UnityEngine
             return max <= min ? min : Generator.Next(min, max);
         }
 
-        public static float Range(float min, float max)
-        {
-            return min + (float)Generator.NextDouble() * (max - min);
-        }
     }
 
     // The art is missing: every resource is a blank GameObject named after its path's last part.
