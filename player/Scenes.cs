@@ -62,6 +62,7 @@ public static class Scenes
         menu._promoData.Add(new PromoData { promoCode = "WELCOME", promoValue = 10000 });
         menu._promoData.Add(new PromoData { promoCode = "BIGWIN", promoValue = 50000 });
         Fill(menu);
+        menu.panelScales.Add(new PanelPositions { panelTransform = (RectTransform)menu.SettingsPanel.transform, ratio16_9 = new Vector3(1, 1, 1), ratio4_3 = new Vector3(0.9f, 0.9f, 1) });
 
         DailyBonusScreen bonus = Add<DailyBonusScreen>("DailyBonusScreen");
         bonus.bonusTimer = menu.dailyBonusTimerText;
@@ -147,6 +148,7 @@ public static class Scenes
         Add<ShopManager>("ShopManager").ShopPanel = scene.ShopPanel;
         Fill(resolution);
         resolution.listOfObjectsToResize.Add(new ObjectsToResize { theObject = scene.SlotPanel, scaleForIPad = 0.9f, scaleForOthers = 1f });
+        resolution.listOfObjectsToReposition.Add(new ObjectsToReposition { theObject = scene.SpinButton, PosForIPad = new Vector2(0, -380), PosForOthers = new Vector2(0, -420) });
         Open();
     }
 

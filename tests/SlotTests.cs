@@ -330,13 +330,18 @@ public class SlotTests
     [Fact]
     public void LayoutFollowsTheScreensAspect()
     {
+        Menu(1.6f);
+        Assert.Equal(new Vector3(0.9f, 0.9f, 1), MenuManager.instance.SettingsPanel.transform.localScale);
         Menu(4f / 3f);
         Run("MenuManager.OpenThisScene Theme1");
         Assert.Contains("line markers at x -455 and 455", Player.Show());
         Assert.Equal(0.9f, Scene.SlotPanel.transform.localScale.x);
+        Assert.Equal(new Vector2(0, -380), Scene.SpinButton.GetComponent<RectTransform>().anchoredPosition);
         Menu();
+        Assert.Equal(new Vector3(1, 1, 1), MenuManager.instance.SettingsPanel.transform.localScale);
         Run("MenuManager.OpenThisScene Theme1");
         Assert.Equal(-520, Slot.transform.Find("Marker1").GetComponent<RectTransform>().anchoredPosition.x);
         Assert.Equal(1f, Scene.SlotPanel.transform.localScale.x);
+        Assert.Equal(new Vector2(0, -420), Scene.SpinButton.GetComponent<RectTransform>().anchoredPosition);
     }
 }
