@@ -251,7 +251,7 @@ if(!isTimerRunning){
 
 			if (diff.Days > 0 && check) {
 
-					for(int tempCount = 1 ; tempCount <= 6 ; tempCount++)
+					for(int tempCount = 1 ; tempCount < 6 ; tempCount++)
 					{
 						Debug.LogError(" tempCount " + tempCount + " lastBonus "+ Preferences.lastDailyBonusNumber);
 					// Bonus n+1 needs diff.Days >= n. For example, lastDailyBonusNumber 3 needs 3

@@ -98,14 +98,15 @@ public class MenuManager : MonoBehaviour
 
 	public void AdjustPanelSizes()
 	{
-		// Only category 1 gets the 4:3 scales; categories 0 and 2 both use the 16:9 scales.
-		if(GetAspectRatio() == 1)
+		// Only category 0 (16:9) uses the 16:9 scales; narrower screens, 4:3 among them, get the
+		// 4:3 scales.
+		if(GetAspectRatio() != 0)
 		{
 			for (int i = 0; i < panelScales.Count; i++) 
 			{
 				panelScales [i].panelTransform.localScale = panelScales [i].ratio4_3;
 			}//for (int i = 0; i < panelScales.Count; i++) ...
-		}//if(GetAspectRatio() == 1)...
+		}//if(GetAspectRatio() != 0)...
 		else
 		{
 			for (int i = 0; i < panelScales.Count; i++) 
@@ -179,10 +180,8 @@ public class MenuManager : MonoBehaviour
 	{
 		if (MaxValue > 0)
 		{
-			// Integer division runs before the float conversion, so a MaxValue of 25 gives a
-			// tempRatio of 2, not 2.5, and any MaxValue under 10 gives 0. That makes the divisor
-			// 0, so the return value is infinity or NaN.
-			float tempRatio = MaxValue/10;
+			// A float division, so a MaxValue of 25 gives a tempRatio of 2.5.
+			float tempRatio = MaxValue/10f;
 
 			return (currentValue*MaxValue)/(10 * MaxValue * tempRatio);
 		}//if (MaxValue > 0)...

@@ -34,6 +34,7 @@ public class MystryBoxScript : MonoBehaviour
 	int[] mysteryPrices = new int[4]{1000,2500,3000,4000};
 
 	int selectedBoxNum;
+	bool isPayingMysteryBonus;
 	public Color normalColor,openedColor;
 
 
@@ -262,11 +263,14 @@ public class MystryBoxScript : MonoBehaviour
 
 	void OpenMysteryBoxReward()
 	{
-		StartCoroutine (OpeningMysteryBoxReward ());
+		// A bonus already on its way is not started again before it resets the count.
+		if (!isPayingMysteryBonus)
+			StartCoroutine (OpeningMysteryBoxReward ());
 	}//void OpenMysteryBoxReward()...
 
 	IEnumerator OpeningMysteryBoxReward()
 	{
+		isPayingMysteryBonus = true;
 		mysteryAnimationObject.SetActive (true);
 		mysteryBoxImage.SetActive (false);	//used to stop the animation clip playing in del of the image
 
@@ -307,6 +311,7 @@ public class MystryBoxScript : MonoBehaviour
 		// The count is reset only after the bonus is paid, so the next panel opening starts a new
 		// round of three.
 		Preferences.lastMysteryBoxOpened = 0;
+		isPayingMysteryBonus = false;
 
 		yield return new WaitForSeconds (4.2f);
 
@@ -362,8 +367,8 @@ public class MystryBoxScript : MonoBehaviour
 
 		UpdateProgressBar ();
 
-		// At 3, the bonus is started and every box is shown as taken. The bonus runs again on each
-		// call while the count is still 3.
+		// At 3, the bonus is started, once until it resets the count, and every box is shown as
+		// taken.
 		if( Preferences.lastMysteryBoxOpened == 3)
 		{
 			OpenMysteryBoxReward ();

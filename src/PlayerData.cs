@@ -21,6 +21,7 @@ public class PlayerData : MonoBehaviour
     public Text levelText;
 
     long targetXP;
+    Coroutine xpTextAnimation, xpFillAnimation;
 
     [HideInInspector]
     public List<ThemesData> themesData;
@@ -155,7 +156,7 @@ public class PlayerData : MonoBehaviour
         {
             // Only one level is taken per call, so leftover XP that still exceeds the new target
             // waits for the next call.
-            Preferences.playerxp -= (int)targetXP;
+            Preferences.playerxp -= targetXP;
             Preferences.playerlevel++;
             CalculateBetForThisLevel();
             UpdateXP();
@@ -302,8 +303,8 @@ public class PlayerData : MonoBehaviour
             // Integer division: a MaxValue of 300 gives 30.
             float tempValuesPart = MaxValue / 10;
             // The result is currentValue/(10×part), roughly current/max; 150 of 300 gives
-            // 150/(10×30)=0.5. The long product can overflow for very large values.
-            return ((currentValue * MaxValue) / ((10 * MaxValue) * tempValuesPart));
+            // 150/(10×30)=0.5. The product is taken as a float, so high levels do not overflow it.
+            return (((float)currentValue * MaxValue) / ((10 * MaxValue) * tempValuesPart));
         }
         else
             return 0;
@@ -311,7 +312,7 @@ public class PlayerData : MonoBehaviour
 
     public void AddXP(long tempXPToAdd)
     {
-        Preferences.playerxp += (int)tempXPToAdd;
+        Preferences.playerxp += tempXPToAdd;
     }
 
     #endregion
@@ -322,8 +323,13 @@ public class PlayerData : MonoBehaviour
     {
         levelText.text = Preferences.playerlevel.ToString();
 
-        StartCoroutine(AnimateXPText(GetFillAmmountValue(targetXP, Preferences.playerxp) * 100));
-        StartCoroutine(AnimateFillAmount(GetFillAmmountValue(targetXP, Preferences.playerxp)));
+        // A new target replaces the animations still running, so they cannot overwrite it.
+        if (xpTextAnimation != null)
+            StopCoroutine(xpTextAnimation);
+        if (xpFillAnimation != null)
+            StopCoroutine(xpFillAnimation);
+        xpTextAnimation = StartCoroutine(AnimateXPText(GetFillAmmountValue(targetXP, Preferences.playerxp) * 100));
+        xpFillAnimation = StartCoroutine(AnimateFillAmount(GetFillAmmountValue(targetXP, Preferences.playerxp)));
     }
 
     //text total animation

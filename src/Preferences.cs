@@ -13,7 +13,7 @@ public static class Preferences
 	public static long Credits { get { return long.Parse(PlayerPrefs.GetString("Credits", "5000")); } set { PlayerPrefs.SetString("Credits", value.ToString()); } }
 
 	public static int playerlevel { get { return PlayerPrefs.GetInt("playerlevel", 1); } set { PlayerPrefs.SetInt("playerlevel", value); } }
-	public static int playerxp { get { return PlayerPrefs.GetInt("playerxp"); } set { PlayerPrefs.SetInt("playerxp", value); } }
+	public static long playerxp { get { return long.Parse(PlayerPrefs.GetString("playerxp", "0")); } set { PlayerPrefs.SetString("playerxp", value.ToString()); } }
 	public static int unlockedTheme { get { return PlayerPrefs.GetInt("unlockedTheme", 1); } set { PlayerPrefs.SetInt("unlockedTheme", value); } }
 
 	public static int rateAndReviewCounter { get { return PlayerPrefs.GetInt("rateAndReviewCounter"); } set { PlayerPrefs.SetInt("rateAndReviewCounter", value); } }

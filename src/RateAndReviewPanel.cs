@@ -43,7 +43,6 @@ public class RateAndReviewPanel : MonoBehaviour
 
     void ClosePanel()
     {
-        SoundManager.instance.PlayThisSound("ButtonClick");
         Panel.SetActive(false);
     }
 

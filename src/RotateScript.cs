@@ -22,9 +22,11 @@ public class RotateScript : MonoBehaviour
 
 	public void StartRotating()
 	{
+		// Already rotating: the running coroutine goes on, so the speed stays the same.
+		if (isRotating)
+			return;
+
 		isRotating = true;
-		// Calling this while already rotating starts a second coroutine, which advances timer
-		// twice per frame and spins faster.
 		StartCoroutine(RotateTheThing());
 	}
 

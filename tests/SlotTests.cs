@@ -266,6 +266,17 @@ public class SlotTests
         PlayerData.data.AddXP(1);
         PlayerData.data.UpdateLevel();
         Assert.Equal((12, 0), (Preferences.playerlevel, Preferences.playerxp));
+        // Past level 36 the XP target outgrows an int; a balance past a float's precision stays whole.
+        Preferences.playerlevel = 37;
+        Preferences.Credits = 100000001;
+        Start();
+        Run("MenuManager.OpenThisScene Theme1");
+        Assert.Equal(100000001, Slot.Gold);
+        PlayerData.data.AddXP(1200000000);
+        PlayerData.data.AddXP(1200000000);
+        PlayerData.data.UpdateLevel();
+        Assert.Equal(38, Preferences.playerlevel);
+        Assert.Equal(0, Preferences.playerxp);
     }
 
     [Fact]

@@ -126,7 +126,7 @@ public class SceneSlotGame : MonoBehaviour
 
         // Slot's working balance is seeded from the saved gold target, not the value currently
         // shown mid-animation.
-        Slot.Gold = (float)BESetting.Gold.Target();
+        Slot.Gold = BESetting.Gold.Target();
         Win.ChangeTo(0);
 
         AdsManager.instance.LoadInterstitialAd();
@@ -471,8 +471,8 @@ public class SceneSlotGame : MonoBehaviour
     {
         double tempAmount = 0.0f;
 
-        // Win grades are multiples of the total bet: at most 5x normal, up to 10x special, 11x to
-        // 20x big, 21x or more mega; e.g. a bet of 100 and a win of 1500 is big.
+        // Win grades are multiples of the total bet: at most 5x normal, up to 10x special, above
+        // 10x to 20x big, above 20x mega; e.g. a bet of 100 and a win of 1500 is big.
         long riskedBet = (long)SlotGame.instance.TotalBet;
 
         Text tempLabel;
@@ -491,14 +491,14 @@ public class SceneSlotGame : MonoBehaviour
             SoundManager.instance.PlayThisSound("SpecialWin");
             tempLabel = SpecialWinLabel;
         }
-        else if (wonAmount >= (riskedBet * 11) && wonAmount <= (riskedBet * 20))
+        else if (wonAmount > (riskedBet * 10) && wonAmount <= (riskedBet * 20))
         {
             lastWinType = 1;
             BigWinBox.SetActive(true);
             SoundManager.instance.PlayThisSound("BigWin");
             tempLabel = BigWinLabel;
         }
-        else if (wonAmount >= (riskedBet * 21))
+        else if (wonAmount > (riskedBet * 20))
         {
             lastWinType = 1;
             MegaWinBox.SetActive(true);

@@ -229,7 +229,7 @@ namespace UnityEngine
             r.stack.Push(routine);
             routines.Add(r);
             Step(r);
-            return new Coroutine();
+            return new Coroutine { stop = () => routines.Remove(r) };
         }
 
         // Runs the routine to its next yield: null or a number waits a frame, WaitForSeconds its

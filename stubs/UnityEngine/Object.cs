@@ -242,6 +242,11 @@ namespace UnityEngine
             return Engine.StartRoutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.stop();
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Call { owner = this, method = methodName, at = Time.time + time });
@@ -250,7 +255,10 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public sealed class Coroutine : YieldInstruction { }
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal Action stop;
+    }
 
     public sealed class WaitForSeconds : YieldInstruction
     {
