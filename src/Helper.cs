@@ -50,9 +50,4 @@ public static class Helper
 	{
 		return max == 0 ? 0 : current / max;
 	}
-
-	public static Vector3 ToVec3(this Vector2 v)
-	{
-		return new Vector3(v.x, v.y, 0);
-	}
 }//Helper...

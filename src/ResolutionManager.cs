@@ -68,7 +68,7 @@ public class ResolutionManager : MonoBehaviour
 
 		for (int i = 0; i < listOfObjectsToReposition.Count; i++)
 		{
-			listOfObjectsToReposition[i].theObject.GetComponent<RectTransform>().anchoredPosition = listOfObjectsToReposition[i].PosForIPad.ToVec3();
+			listOfObjectsToReposition[i].theObject.GetComponent<RectTransform>().anchoredPosition = listOfObjectsToReposition[i].PosForIPad;
 		}
 	}
 
@@ -82,7 +82,7 @@ public class ResolutionManager : MonoBehaviour
 
 		for (int i = 0; i < listOfObjectsToReposition.Count; i++)
 		{
-			listOfObjectsToReposition[i].theObject.GetComponent<RectTransform>().anchoredPosition = listOfObjectsToReposition[i].PosForOthers.ToVec3();
+			listOfObjectsToReposition[i].theObject.GetComponent<RectTransform>().anchoredPosition = listOfObjectsToReposition[i].PosForOthers;
 		}
 	}
 }
