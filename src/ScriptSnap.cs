@@ -48,7 +48,7 @@ public class ScriptSnap : MonoBehaviour
             //define the elements 
             for (int i = 0; i < (transform.GetChild(0).GetChild(0)).transform.childCount; i++)
             {
-                elements.Add((transform.GetChild(0).GetChild(0)).transform.GetChild(i).gameObject as GameObject);
+                elements.Add((transform.GetChild(0).GetChild(0)).transform.GetChild(i).gameObject);
             }
 
             nextBtn = transform.FindChild("nextButton").gameObject;

@@ -469,7 +469,7 @@ public class SceneSlotGame : MonoBehaviour
 
     IEnumerator ShowingWinningDialog(double wonAmount)
     {
-        double tempAmount = 0.0f;
+        double tempAmount = 0.0;
 
         // Win grades are multiples of the total bet: at most 5x normal, up to 10x special, above
         // 10x to 20x big, above 20x mega; e.g. a bet of 100 and a win of 1500 is big.
