@@ -206,9 +206,7 @@ if(!isTimerRunning){
 		// 16:00 leaves 64800 seconds.
 		System.DateTime addedHours = lastDate.AddHours (24);
 
-		System.TimeSpan test = addedHours - System.DateTime.Now;
-
-		remainingTime = test.TotalSeconds;
+		remainingTime = (addedHours - System.DateTime.Now).TotalSeconds;
 	}
 
 	void CheckDailyBonusTrigger(){

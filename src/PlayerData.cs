@@ -192,48 +192,48 @@ public class PlayerData : MonoBehaviour
 
         // Coin reward by level band: up to 5 gives 500, 6–10 gives 1000, 11–15 gives 5000, 16–25
         // gives 10000, above 25 gives 100000.
-        int d = 0;
+        int freeCoins = 0;
         if (newLevel <= 5)
         {
 
-            d = freeCoinsCollection[0];
+            freeCoins = freeCoinsCollection[0];
 
         }
         else if (newLevel > 5 && newLevel <= 10)
         {
 
-            d = freeCoinsCollection[1];
+            freeCoins = freeCoinsCollection[1];
 
         }
         else if (newLevel > 10 && newLevel <= 15)
         {
 
-            d = freeCoinsCollection[2];
+            freeCoins = freeCoinsCollection[2];
 
         }
         else if (newLevel > 15 && newLevel <= 20)
         {
 
-            d = freeCoinsCollection[3];
+            freeCoins = freeCoinsCollection[3];
 
         }
         else if (newLevel > 20 && newLevel <= 25)
         {
 
-            d = freeCoinsCollection[4];
+            freeCoins = freeCoinsCollection[4];
 
         }
         else if (newLevel > 25)
         {
 
-            d = freeCoinsCollection[5];
+            freeCoins = freeCoinsCollection[5];
 
         }
 
         SoundManager.instance.PlayThisSound("LevelUp");
         if (freeCoinsText)
         {
-            freeCoinsText.text = d.ToString();
+            freeCoinsText.text = freeCoins.ToString();
         }
 
         CalculateBetForThisLevel();
