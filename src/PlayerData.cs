@@ -283,7 +283,7 @@ public class PlayerData : MonoBehaviour
     {
         // Stops once all four themes are unlocked; nextLockedTheme-1 would otherwise index past
         // unlockLevelForThemes.
-        if (Preferences.unlockedTheme >= 4)
+        if (Preferences.unlockedTheme >= unlockLevelForThemes.Length)
             return;
 
         if (Preferences.playerlevel >= unlockLevelForThemes[nextLockedTheme - 1])
